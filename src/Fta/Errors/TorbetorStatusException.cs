@@ -12,8 +12,8 @@ namespace Fta.Errors
         /// <param name="extrainfo">The extrainfo.</param>
         public TorbetorStatusException(Torbetor.XStatusCode code, string extrainfo = null)
         {
-            _stus = new TorbetorStatus(code);
-            _stus.AppendToExtraInfo(extrainfo);
+            _status = new TorbetorStatus(code);
+            _status.AppendToExtraInfo(extrainfo);
             // Building an exception for OK logs nothing; any other code is logged as an error at
             // construction, before it is thrown or caught.
             if (code != Torbetor.XStatusCode.OK)
@@ -34,10 +34,10 @@ namespace Fta.Errors
         /// </summary>
         public TorbetorStatusException(TorbetorStatus torbetorStatus)
         {
-            _stus = torbetorStatus;
+            _status = torbetorStatus;
         }
 
-        private readonly TorbetorStatus _stus;
+        private readonly TorbetorStatus _status;
        
         /// <summary>
         /// Gets the exception message.
@@ -47,7 +47,7 @@ namespace Fta.Errors
         {
             // The message is rebuilt from the status on every read, so it reflects any later
             // AppendToExtraInfo calls.
-            get { return _stus.ToString(); }
+            get { return _status.ToString(); }
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace Fta.Errors
         {
             get
             {
-                return _stus;
+                return _status;
             }
         }
 
