@@ -29,7 +29,7 @@ namespace Example
                 TorbetorStatus combined = null;
                 foreach (string argument in args)
                 {
-                    var status = new TorbetorStatus((XStatusCode)Enum.Parse(typeof(XStatusCode), argument), argument);
+                    var status = new TorbetorStatus(Enum.Parse<XStatusCode>(argument), argument);
                     Console.WriteLine(status + " (retryable: " + status.Retryable + ", media usable: "
                         + status.MediaUsable + ", media related: " + status.MediaRelated + ")");
                     combined = TorbetorStatus.Combine(combined, status);
